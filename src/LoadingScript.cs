@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoadingScript : MonoBehaviour
+{
+    public GameObject loadingScreen;
+
+    public void StartLoading()
+    {
+        loadingScreen.SetActive(true);
+    }
+}
