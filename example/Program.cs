@@ -62,7 +62,7 @@ public static class Program
             else if (words[0] == "set")
             {
                 object target = words[1] == "m_ForwardAmount" ? game.machanic.GetComponent<ThirdPersonCharacter>() : game;
-                var field = target.GetType().GetField(words[1]);
+                var field = target.GetType().GetField(words[1]) ?? throw new ArgumentException("no such field");
                 field.SetValue(target, Convert.ChangeType(words[2], field.FieldType));
             }
             else

@@ -94,8 +94,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
-        public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
-
         internal Component Copy() => (Component)MemberwiseClone();
     }
 
@@ -212,7 +210,7 @@ namespace UnityEngine
     public static class Engine
     {
         public const float frameTime = 1 / 16f;
-        public static float time;
+        static float time;
         public static readonly List<GameObject> objects = new();
         internal static readonly List<MonoBehaviour> behaviours = new();
         static readonly HashSet<MonoBehaviour> awoken = new(), started = new();
