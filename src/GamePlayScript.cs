@@ -141,6 +141,7 @@ public class GamePlayScript : MonoBehaviour
     public GameObject rewardButton;
     public GameObject rewardDialogueObject;
     [HideInInspector] public bool hasSwitched;
+    private bool miniMapWasActive, carSwitchWasActive, robotSwitchWasActive;
     void Awake() {
 
         MoPubManager.Load_RewardedVideo();
@@ -332,12 +333,15 @@ public class GamePlayScript : MonoBehaviour
 
         MoPubManager.Show_Interstitial(MoPubManager.interstitial_GO);
 
+		miniMapWasActive = MiniMap.activeSelf;
 		MiniMap.SetActive (false);
 
 		pauseDialog_UI.SetActive (true);
 		RCC_UI.SetActive(false);
 		robot_UI.SetActive(false);
 
+		carSwitchWasActive = carSwitchButton.activeSelf;
+		robotSwitchWasActive = robotSwitchButton.activeSelf;
 		carSwitchButton.SetActive(false);
 		robotSwitchButton.SetActive(false);
 		joyStick.SetActive (false);
@@ -353,7 +357,8 @@ public class GamePlayScript : MonoBehaviour
 		pauseDialog_UI.SetActive (false);
 		
 		// hasSwitched records which mode the player was in: false means the mechanic, true means
-		// the car. Resume restores only the controls of that mode.
+		// the car. Resume restores only the controls of that mode; the minimap and the switch
+		// buttons come back as they were before the pause.
 		if(!hasSwitched){
 			robot_UI.SetActive(true);
 			joyStick.SetActive (true);
@@ -362,6 +367,9 @@ public class GamePlayScript : MonoBehaviour
 		{
 			RCC_UI.SetActive(true);
 		}
+		MiniMap.SetActive (miniMapWasActive);
+		carSwitchButton.SetActive (carSwitchWasActive);
+		robotSwitchButton.SetActive (robotSwitchWasActive);
 	}
 
 	public void RestartButton_OnClick()

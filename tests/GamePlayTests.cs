@@ -275,18 +275,20 @@ public class GamePlayTests
     public void ResumeRestoresTheControlsOfTheModeThePlayerWasIn()
     {
         var game = Play(1);
+        game.carSwitchButton.SetActive(true); // as finished work leaves it
         game.PauseButton_OnClick();
         Assert.Equal(0, Time.timeScale);
-        Assert.False(game.joyStick.activeSelf || game.robot_UI.activeSelf);
+        Assert.False(game.joyStick.activeSelf || game.robot_UI.activeSelf || game.carSwitchButton.activeSelf);
         game.ResumeButton_OnClick();
         Assert.Equal(1, Time.timeScale);
-        Assert.True(game.joyStick.activeSelf && game.robot_UI.activeSelf);
-        Assert.False(game.RCC_UI.activeSelf);
+        Assert.True(game.joyStick.activeSelf && game.robot_UI.activeSelf && game.carSwitchButton.activeSelf);
+        Assert.False(game.RCC_UI.activeSelf || game.robotSwitchButton.activeSelf);
 
         game.hasSwitched = true;
+        game.LevelObjective_ForCarOkButton();
         game.PauseButton_OnClick();
         game.ResumeButton_OnClick();
-        Assert.True(game.RCC_UI.activeSelf);
+        Assert.True(game.RCC_UI.activeSelf && game.MiniMap.activeSelf);
     }
 
     [Fact]
