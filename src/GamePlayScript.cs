@@ -1390,9 +1390,7 @@ public class GamePlayScript : MonoBehaviour
         {
             for (int i = 0; i < tyreLockImages.Length; i++)
             {
-                int k = PlayerPrefs.GetInt("unlocktyres" + i);
-
-                if (k == 1)
+                if (PlayerPrefs.GetInt("unlocktyres" + i) == 1)
                 {
                     tyreLockImages[i].SetActive(false);
                 }
@@ -1404,9 +1402,7 @@ public class GamePlayScript : MonoBehaviour
         {
             for (int i = 0; i < RimLockImages.Length; i++)
             {
-                int k = PlayerPrefs.GetInt("unlockrim" + i);
-
-                if (k == 1)
+                if (PlayerPrefs.GetInt("unlockrim" + i) == 1)
                 {
                     RimLockImages[i].SetActive(false);
                 }
@@ -1416,9 +1412,7 @@ public class GamePlayScript : MonoBehaviour
         {
             for (int i = 0; i < RimColourLockImages.Length; i++)
             {
-                int k = PlayerPrefs.GetInt("unlockcolour" + i);
-
-                if (k == 1)
+                if (PlayerPrefs.GetInt("unlockcolour" + i) == 1)
                 {
                     RimColourLockImages[i].SetActive(false);
                 }
