@@ -579,7 +579,7 @@ public class GamePlayScript : MonoBehaviour
                 // In rim levels each wheel is taken from the car's child 20. Only that child is
                 // read, so every pass fetches the same object, even though the rims were placed
                 // under children 20 to 23.
-                insTyres[i] = Level_Cars[GameConstants.levelNo - 1].transform.GetChild(20).transform.gameObject;
+                insTyres[i] = Level_Cars[GameConstants.levelNo - 1].transform.GetChild(20).gameObject;
 
                 Debug.Log("Name of the tyres" + insTyres[i].name);
 
@@ -596,7 +596,7 @@ public class GamePlayScript : MonoBehaviour
                     // child 1.
                     if (selectedItemIndex > 2)
                     {
-                        insTyres[i].transform.GetChild(1).transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
+                        insTyres[i].transform.GetChild(1).localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
                     }
 
 				wheelCollider [i].GetComponent<RCC_WheelCollider> ().wheelModel=insTyres[i].transform;
@@ -1003,7 +1003,7 @@ public class GamePlayScript : MonoBehaviour
                 Debug.Log("Changig rim");
                 // Rim copies go under the car's children 20 + i. The car therefore needs children
                 // up to 20 + changingRim.Length - 1.
-                GameObject insTyre = Instantiate(Rim[selectedItemIndex], Level_Cars[GameConstants.levelNo - 1].transform.GetChild(20+i).transform);
+                GameObject insTyre = Instantiate(Rim[selectedItemIndex], Level_Cars[GameConstants.levelNo - 1].transform.GetChild(20+i));
                 insTyre.transform.localPosition = changingRim[i].transform.localPosition;
                 
                 insTyre.transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));
