@@ -576,9 +576,9 @@ public class GamePlayScript : MonoBehaviour
         {
             for (int i = 0; i < configtyres.Length; i++)
             {
-                // In rim levels each wheel is taken from the car's child 20. Only that child is
-                // read, so every pass fetches the same object, even though the rims were placed
-                // under children 20 to 23.
+                // In rim levels each wheel is taken from the car's child 20. SetParent below moves
+                // it off the car, so the next wheel becomes child 20 and the passes take the
+                // wheels holding the rims (children 20 to 23) in turn.
                 insTyres[i] = Level_Cars[GameConstants.levelNo - 1].transform.GetChild(20).gameObject;
 
                 Debug.Log("Name of the tyres" + insTyres[i].name);
